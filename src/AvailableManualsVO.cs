@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AvailableManualsVO {
+
+	public List<ManualDataVO> data { get; set; }
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CustomModulesListResetter : MonoBehaviour
+{
+	private void Start()
+	{
+		AppState.Instance.customModulesList.Clear ();
+		AppState.Instance.useCustomModules = false;
+		AppState.Instance.distractionEnabled = true;
+	}
+}

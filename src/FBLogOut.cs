@@ -1,0 +1,11 @@
+/*
+ * Component with a private ActionTriggered method that takes no action.
+ */
+using UnityEngine;
+
+public class FBLogOut : MonoBehaviour {
+
+    private void ActionTriggered()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class OpenUrlButton : MonoBehaviour {
+
+    public string urlToOpen;
+
+    void ActionTriggered() {
+        
+        Application.OpenURL(urlToOpen);
+    }
+}

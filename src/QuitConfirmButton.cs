@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class QuitConfirmButton : MonoBehaviour {
+
+	private OverlayBehaviour overlayBehaviour;
+
+	// Use this for initialization
+	void Start () {
+		overlayBehaviour = FindObjectOfType<OverlayBehaviour> () as OverlayBehaviour;
+	}
+
+	void ActionTriggered()
+	{
+		overlayBehaviour.ExplodeAndEndLevel (true);
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class QuitKeepPlaying : MonoBehaviour {
+
+	private OverlayBehaviour overlayBehaviour;
+
+	// Use this for initialization
+	void Start () {
+		overlayBehaviour = FindObjectOfType<OverlayBehaviour> () as OverlayBehaviour;
+	}
+
+	void ActionTriggered()
+	{
+		overlayBehaviour.DisableQuitDialog ();
+	}
+}

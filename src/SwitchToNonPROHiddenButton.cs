@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SwitchToNonPROHiddenButton : MonoBehaviour {
+
+	private void OnTouchUp()
+	{
+		LevelManager.Instance.LoadLevel("01g_CustomDifficultyWizzard");
+	}
+}

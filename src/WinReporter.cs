@@ -1,0 +1,10 @@
+using UnityEngine;
+using SmartLocalization;
+
+public class WinReporter : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+}
