@@ -21,7 +21,7 @@ public class GameStarterButton : MonoBehaviour {
         // All four conditions must hold, so only a button set to Normal/Normal auto-starts, and
         // only while the stored games-started count is zero or less. The first start raises the
         // count to 1, which stops this on later visits.
-        if (AppModel.Instance.CurrentVersionState() == AppModel.VersionState.CompleteGame &&
+        if (AppModel.Instance.CurrentVersionState() == VersionState.FullUnlocked &&
             PrefsManager.GetTotalGamesStartedCount() <= 0 &&
             moduleDifficultyToSet == ModulesDifficulty.Normal &&
             timeDifficultyToSet == TimeDifficulty.Normal)

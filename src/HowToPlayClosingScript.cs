@@ -18,7 +18,7 @@ public class HowToPlayClosingScript : MonoBehaviour
 
 			PrefsManager.SetTutorialViewed (true);
 
-			if (AppModel.Instance.CurrentVersionState() == VersionState.Paid || PrefsManager.GetTotalGamesStartedCount() <= 0)
+			if (AppModel.Instance.CurrentVersionState() == VersionState.FullUnlocked || PrefsManager.GetTotalGamesStartedCount() <= 0)
 			{
 				ForcesStartFirstGame ();
 			}
@@ -37,7 +37,7 @@ public class HowToPlayClosingScript : MonoBehaviour
 	private void ForcesStartFirstGame()
 	{
 		AppState.Instance.currentTimeDifficulty = TimeDifficulty.Normal;
-		if (AppModel.Instance.CurrentVersionState() == VersionState.Paid)
+		if (AppModel.Instance.CurrentVersionState() == VersionState.FullUnlocked)
 		{
 			AppState.Instance.currentModuleDifficulty = ModulesDifficulty.Normal;
 			AppState.Instance.isRankedGame = true;

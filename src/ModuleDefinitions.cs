@@ -156,7 +156,7 @@ public class ModuleDefinitions : MonoBehaviour {
         if (overrideToFull) return fullList;
         switch (AppModel.Instance.CurrentVersionState())
         {
-            case VersionState.LiteNoReview:
+            case VersionState.FreeNoReview:
                 return freeList;
             case VersionState.FreeWithReview:
                 return freeListRated;

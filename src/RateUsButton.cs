@@ -104,7 +104,7 @@ public class RateUsButton : MonoBehaviour
 
     private void OpenCorrectPopup()
     {
-        if (AppModel.Instance.CurrentVersionState() == VersionState.DemoWin)
+        if (AppModel.Instance.CurrentVersionState() == VersionState.FreeNoReview)
         {
             rateForRewardPopup.ShowPopup();
 

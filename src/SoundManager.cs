@@ -58,14 +58,14 @@ public class SoundManager : MonoBehaviour {
 	/// Play the specified clip on the first free channel with modified pitch within provided pitch ranges. 
 	/// </summary>
 	/// <param name="clip">Clip.</param>
-	/// <param name="lowPitchRange">Low pitch range.</param>
-	/// <param name="highPitchRange">High pitch range.</param>
+	/// <param name="pitchRangeMin">Low pitch range.</param>
+	/// <param name="pitchRangeMax">High pitch range.</param>
 	/// <param name="volumeMultiplier"> Volume multiplexer.</param>
 	/// <param name="allowSoundOverlap">If set to <c>true</c> allow sound overlap.</param>
-	public void PlayRandomizedSfx(AudioClip clip, float lowPitchRange, float highPitchRange, bool allowSoundOverlap = true, float volumeMultiplier = 1f)
+	public void PlayRandomizedSfx(AudioClip clip, float pitchRangeMin, float pitchRangeMax, bool allowSoundOverlap = true, float volumeMultiplier = 1f, bool useSfxCoolDown = false, float coolDownTime = 0f)
 	{
-		//Generate a random number between lowPitchRange and highPitchRange and assign it to randomPitch
-		float randomPitch = Random.Range (lowPitchRange, highPitchRange);
+		//Generate a random number between pitchRangeMin and pitchRangeMax and assign it to randomPitch
+		float randomPitch = Random.Range (pitchRangeMin, pitchRangeMax);
 
 		//Set the pitch of the audio source to the randomly chosen pitch.
 		int emptyChannel = 0;

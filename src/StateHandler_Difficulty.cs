@@ -15,7 +15,7 @@ public class StateHandler_Difficulty : MonoBehaviour {
 
     public void DisplayState(VersionState state)
     {
-        if(state == VersionState.Free)
+        if(state == VersionState.FreeNoReview)
         {
             challangeButton.SetLocked();
             expertButton.SetLocked();

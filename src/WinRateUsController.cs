@@ -65,7 +65,7 @@ public class WinRateUsController : MonoBehaviour {
 
     void OpenCorrectPopup()
     {
-        if(AppModel.Instance.CurrentVersionState() == VersionState.Free)
+        if(AppModel.Instance.CurrentVersionState() == VersionState.FreeNoReview)
         {
             rateForRewardPopup.ShowPopup();
         }

@@ -1,0 +1,7 @@
+// Stand-in for the engine's UI RawImage: a type only.
+namespace UnityEngine.UI
+{
+	public class RawImage : MaskableGraphic
+	{
+	}
+}
