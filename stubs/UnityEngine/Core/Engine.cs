@@ -62,6 +62,11 @@ namespace UnityEngine
 		/// <summary>Drops every object, asset, scene, timer and setting, as a fresh start of the player.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); destroyQueue.Clear();
 			assets.Clear(); scenesByName.Clear(); scenesByIndex.Clear();
 			SceneLoads.Clear(); Exceptions.Clear();
