@@ -16,6 +16,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal static bool BuildingAssets;
+		static int deferAwake;
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		static readonly List<Routine> routines = new List<Routine>();
@@ -73,6 +74,7 @@ namespace UnityEngine
 			time = 0f; deltaTime = 0f; levelLoadTime = 0f; FrameCount = 0;
 			pendingScene = null; pendingOperation = null; activeScene = new Scene("", -1);
 			BuildingAssets = false;
+			deferAwake = 0;
 			foreach (Type t in typeof(Engine).Assembly.GetTypes())
 			{
 				MethodInfo m = t.GetMethod("ResetForHost", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, Type.EmptyTypes, null);
@@ -108,6 +110,29 @@ namespace UnityEngine
 		public static void RegisterAsset(string path, Object asset) { assets[path] = asset; }
 
 		public static string ActiveSceneName { get { return activeScene.name; } }
+
+		/// <summary>
+		/// Lays out objects as a scene load does: every object exists and its fields are set before any
+		/// Awake and OnEnable run (then they run, object by object, in creation order).
+		/// </summary>
+		public static void BuildScene(Action build)
+		{
+			deferAwake++;
+			try { build(); }
+			finally { deferAwake--; }
+			if (deferAwake > 0) return;
+			foreach (GameObject go in objects.ToArray())
+			{
+				if (go.destroyed || !go.activeInHierarchy) continue;
+				foreach (Component c in go.components.ToArray())
+				{
+					MonoBehaviour mb = c as MonoBehaviour;
+					if (mb == null || mb.destroyed || !go.activeInHierarchy) continue;
+					Awake(mb);
+					if (mb.enabled && !mb.onEnableCalled && !mb.destroyed) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
+				}
+			}
+		}
 
 		/// <summary>Loads a scene at once (the player's start, or a test's own scene).</summary>
 		public static void LoadSceneNow(string name) { SceneLoads.Add(name); LoadNow(name); }
@@ -207,7 +232,7 @@ namespace UnityEngine
 			Scene old = activeScene;
 			activeScene = new Scene(name, def != null ? def.index : -1);
 			levelLoadTime = time;
-			if (def != null && def.build != null) def.build();
+			if (def != null && def.build != null) BuildScene(def.build);
 			SceneManager.RaiseActiveSceneChanged(old, activeScene);
 		}
 
@@ -222,7 +247,7 @@ namespace UnityEngine
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null) return;
 			behaviours.Add(mb);
-			if (go.activeInHierarchy)
+			if (deferAwake == 0 && go.activeInHierarchy)
 			{
 				Awake(mb);
 				if (mb.enabled && !mb.destroyed && !mb.onEnableCalled) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
@@ -244,7 +269,7 @@ namespace UnityEngine
 
 		internal static void ActiveChanged(GameObject go, bool wasActive)
 		{
-			if (go.isAsset || go.destroyed) return;
+			if (go.isAsset || go.destroyed || deferAwake > 0) return;
 			bool now = go.activeInHierarchy;
 			if (now == wasActive) return;
 			List<GameObject> all = new List<GameObject>();
@@ -272,7 +297,7 @@ namespace UnityEngine
 		internal static void EnabledChanged(Behaviour b)
 		{
 			MonoBehaviour mb = b as MonoBehaviour;
-			if (mb == null || mb.destroyed || mb.gameObject.isAsset || !mb.gameObject.activeInHierarchy) return;
+			if (mb == null || mb.destroyed || mb.gameObject.isAsset || deferAwake > 0 || !mb.gameObject.activeInHierarchy) return;
 			if (mb.enabled && !mb.onEnableCalled)
 			{
 				Awake(mb);
@@ -599,7 +624,7 @@ namespace UnityEngine
 				}
 				foreach (GameObject g in all)
 				{
-					if (!g.activeInHierarchy) continue;
+					if (deferAwake > 0 || !g.activeInHierarchy) continue;
 					foreach (Component c in g.components.ToArray())
 					{
 						MonoBehaviour mb = c as MonoBehaviour;
