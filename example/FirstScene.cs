@@ -42,5 +42,6 @@ public static class FirstScene
 		new GameObject("IAP_Manager").AddComponent<IAP_Manager>();
 		new GameObject("FacebookManager").AddComponent<FacebookManager>();
 		new GameObject("SocialManager").AddComponent<SocialManager>();
+		new GameObject("GlobalStatsDisplayer").AddComponent<GlobalStatsDisplayer>();
 	}
 }

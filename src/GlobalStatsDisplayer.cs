@@ -64,6 +64,7 @@ public class GlobalStatsDisplayer : MonoBehaviour {
         UnityEngine.SceneManagement.SceneManager.activeSceneChanged += OnSceneChanged;
 
         _feedSlots = new List<GlobalStatsFeedSlot>();
+        DownloadStatsData();
     }
 
     void DownloadStatsData()
@@ -81,7 +82,7 @@ public class GlobalStatsDisplayer : MonoBehaviour {
         // The time is stamped before the request is sent, so a slow or failing request still waits
         // a full interval before the next try.
         _lastStatsDownloadTime = Time.time;
-        using (UnityWebRequest request = UnityWebRequest.Get("test"))
+        using (UnityWebRequest request = UnityWebRequest.Get(AppModel.GlobalStatsGETUri))
         {
             yield return request.SendWebRequest();
             if (request.isNetworkError || request.isHttpError)
