@@ -45,7 +45,8 @@ namespace UnityEngine
 
 	public class Application
 	{
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		/// <summary>A desktop player; the host may set the platform a build is made for.</summary>
+		public static RuntimePlatform platform { get; set; }
 		public static SystemLanguage systemLanguage { get; set; }
 		public static string identifier { get; set; }
 		public static string version { get; set; }
@@ -58,6 +59,7 @@ namespace UnityEngine
 
 		internal static void ResetForHost()
 		{
+			platform = RuntimePlatform.LinuxPlayer;
 			systemLanguage = SystemLanguage.English;
 			identifier = "com.example.bombgame";
 			version = "1.0.0";
