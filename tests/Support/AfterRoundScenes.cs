@@ -18,8 +18,6 @@ public static class AfterRound
 	{
 		Host.Fresh();
 		Application.platform = platform;
-		SoundManager.Instance = null;
-		IAP_Manager.Instance = null;
 		SoundManager s = Go("SoundManager").AddComponent<SoundManager>();
 		s.sfxChannels = Enumerable.Range(0, 4).Select(i => Go("Sfx" + i, s.transform).AddComponent<AudioSource>()).ToArray();
 		s.musicSource = Go("Music", s.transform).AddComponent<AudioSource>();
