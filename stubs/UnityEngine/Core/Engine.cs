@@ -250,7 +250,7 @@ namespace UnityEngine
 			if (deferAwake == 0 && go.activeInHierarchy)
 			{
 				Awake(mb);
-				if (mb.enabled && !mb.destroyed && !mb.onEnableCalled) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
+				if (mb.enabled && !mb.destroyed && !mb.onEnableCalled && go.activeInHierarchy) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
 			}
 		}
 
@@ -283,7 +283,7 @@ namespace UnityEngine
 					if (now && g.activeInHierarchy)
 					{
 						Awake(mb);
-						if (mb.enabled && !mb.onEnableCalled && !mb.destroyed) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
+						if (mb.enabled && !mb.onEnableCalled && !mb.destroyed && g.activeInHierarchy) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
 					}
 					else if (!now)
 					{

@@ -31,6 +31,8 @@ namespace UnityEngine.Purchasing
 		public static string IsoCurrencyCode = "USD";
 		public static string LocalizedTitle = "Full version";
 		public static string LocalizedDescription = "Unlocks the full game";
+		// When set, initialisation fails with this reason (the store could not start).
+		public static InitializationFailureReason? InitFailure;
 
 		// Answers synchronously, before returning.
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
@@ -40,9 +42,9 @@ namespace UnityEngine.Purchasing
 			{
 				products.Add(new Product(definition, new ProductMetadata(LocalizedPriceString, LocalizedTitle, LocalizedDescription, IsoCurrencyCode, LocalizedPrice)));
 			}
-			if (products.Count == 0)
+			if (InitFailure != null || products.Count == 0)
 			{
-				listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
+				listener.OnInitializeFailed(InitFailure ?? InitializationFailureReason.NoProductsAvailable);
 				return;
 			}
 			listener.OnInitialized(new StoreController(new ProductCollection(products.ToArray()), listener), new ExtensionProvider());
@@ -56,6 +58,7 @@ namespace UnityEngine.Purchasing
 			IsoCurrencyCode = "USD";
 			LocalizedTitle = "Full version";
 			LocalizedDescription = "Unlocks the full game";
+			InitFailure = null;
 		}
 	}
 
