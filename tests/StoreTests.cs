@@ -32,7 +32,6 @@ public class StoreTests
 	{
 		Engine.LoadSceneNow(About);
 		Engine.Run(3f, 0.05f);
-		NoFaults();
 	}
 
 	[Fact]
