@@ -1,7 +1,7 @@
 // Stand-in for the engine's web request: a real HTTP GET made synchronously inside SendWebRequest (5 s timeout),
 // so the simulated clock stays exact. When the environment variable GAME_SERVER_URL is set (e.g. http://127.0.0.1:8000),
-// it replaces the scheme and host(+port) of the requested address and the path is kept; when it is not set, the
-// address is used as given. A failed connection sets isNetworkError, a non-2xx answer sets isHttpError.
+// it replaces the scheme and host(+port) of the requested address and the path is kept; when it is not set,
+// http://127.0.0.1:8000 takes their place, so no run reaches the outside. A failed connection sets isNetworkError, a non-2xx answer sets isHttpError.
 using System;
 using System.Net.Http;
 
@@ -49,7 +49,7 @@ namespace UnityEngine.Networking
 		{
 			string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
 			if (string.IsNullOrEmpty(server))
-				return uri;
+				server = "http://127.0.0.1:8000";
 			Uri absolute;
 			string path = Uri.TryCreate(uri, UriKind.Absolute, out absolute) ? absolute.PathAndQuery : "/" + uri.TrimStart('/');
 			return server.TrimEnd('/') + path;
