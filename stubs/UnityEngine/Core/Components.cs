@@ -123,6 +123,8 @@ namespace UnityEngine
 		public bool mute;
 		public float pitch = 1f;
 		public float volume = 1f;
+		/// <summary>Plays the clip when the object becomes active (as the engine does); off unless the host sets it.</summary>
+		public bool playOnAwake;
 		bool _isPlaying;
 		float _delay;
 		float _position;
@@ -140,6 +142,7 @@ namespace UnityEngine
 			_position = 0f;
 			if (!playing.Contains(this)) playing.Add(this);
 		}
+		internal void Enabled() { if (playOnAwake && enabled && !destroyed) Play(); }
 		public void PlayOneShot(AudioClip oneShot) { OneShots.Add(oneShot); }
 		public void Stop() { _isPlaying = false; _position = 0f; playing.Remove(this); }
 

@@ -278,6 +278,7 @@ namespace UnityEngine
 			{
 				foreach (Component c in g.components.ToArray())
 				{
+					if (now && g.activeInHierarchy && c is AudioSource) ((AudioSource)c).Enabled();
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb == null || mb.destroyed) continue;
 					if (now && g.activeInHierarchy)
@@ -627,6 +628,7 @@ namespace UnityEngine
 					if (deferAwake > 0 || !g.activeInHierarchy) continue;
 					foreach (Component c in g.components.ToArray())
 					{
+						if (c is AudioSource) ((AudioSource)c).Enabled();
 						MonoBehaviour mb = c as MonoBehaviour;
 						if (mb == null || mb.destroyed) continue;
 						Awake(mb);
