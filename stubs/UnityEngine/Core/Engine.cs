@@ -126,6 +126,7 @@ namespace UnityEngine
 				if (go.destroyed || !go.activeInHierarchy) continue;
 				foreach (Component c in go.components.ToArray())
 				{
+					if (c is AudioSource) ((AudioSource)c).Enabled();
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb == null || mb.destroyed || !go.activeInHierarchy) continue;
 					Awake(mb);
