@@ -98,7 +98,7 @@ public class DebugGenerateButton : MonoBehaviour {
             }
             else if (typeDropdowns[i].value != 0)
             {
-                modulesManager.GenerateDebugModule(i, Resources.Load(ModuleDefinitions.modulesList[typeDropdowns[i].value - 1].LoadPath, typeof(GameObject)) as GameObject);
+                modulesManager.GenerateDebugModule(i, Resources.Load(ModuleDefinitions.ModuleListForVersionState(true)[typeDropdowns[i].value - 1].LoadPath, typeof(GameObject)) as GameObject);
             }
         }
 

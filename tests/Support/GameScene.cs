@@ -359,8 +359,8 @@ public static class GameScene
 		ht.AddComponent<Animator>();
 		Overlay.helperTimer = ht.AddComponent<HelperTimer>();
 		Go("Bg", ht.transform);
-		Go("Front", ht.transform).AddComponent<TextMeshProUGUI>();
-		Go("Back", ht.transform).AddComponent<TextMeshProUGUI>();
+		Go("HelperFront", ht.transform).AddComponent<TextMeshProUGUI>();
+		Go("HelperBack", ht.transform).AddComponent<TextMeshProUGUI>();
 		GameObject tsd = Go("TimeSubtraction", g, 0f, 3.5f);
 		tsd.AddComponent<Animator>();
 		TimeSubtractionDisplay sub = tsd.AddComponent<TimeSubtractionDisplay>();
@@ -409,7 +409,7 @@ public static class GameScene
 		GameObject quit = Go("QuitOverlay", g);
 		quit.AddComponent<Animator>();
 		StandardPopup popup = Overlay.quitOverlay = quit.AddComponent<StandardPopup>();
-		popup.myBody = Go("Body", quit.transform);
+		popup.myBody = Go("QuitDialog", quit.transform);
 		popup.myBody.SetActive(false);
 		popup.myClosingPanel = Go("ClosingPanel", quit.transform);
 		popup.myClosingPanel.SetActive(false);
