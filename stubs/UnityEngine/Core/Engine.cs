@@ -126,6 +126,7 @@ namespace UnityEngine
 				if (go.destroyed || !go.activeInHierarchy) continue;
 				foreach (Component c in go.components.ToArray())
 				{
+					if (c is AudioSource) ((AudioSource)c).Enabled();
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb == null || mb.destroyed || !go.activeInHierarchy) continue;
 					Awake(mb);
@@ -278,6 +279,7 @@ namespace UnityEngine
 			{
 				foreach (Component c in g.components.ToArray())
 				{
+					if (now && g.activeInHierarchy && c is AudioSource) ((AudioSource)c).Enabled();
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb == null || mb.destroyed) continue;
 					if (now && g.activeInHierarchy)
@@ -627,6 +629,7 @@ namespace UnityEngine
 					if (deferAwake > 0 || !g.activeInHierarchy) continue;
 					foreach (Component c in g.components.ToArray())
 					{
+						if (c is AudioSource) ((AudioSource)c).Enabled();
 						MonoBehaviour mb = c as MonoBehaviour;
 						if (mb == null || mb.destroyed) continue;
 						Awake(mb);
