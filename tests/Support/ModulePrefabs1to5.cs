@@ -103,7 +103,7 @@ public static class ModulePrefabs1to5
 	{
 		GameObject r = Root("ModuleType3", "pizza");
 		ModuleType3 m = r.AddComponent<ModuleType3>();
-		m.blinkingTrianglesSets = new[] { "0,1,2,4", "2,5,6", "0,3,4,6,7", "1,2,4,6" };
+		m.blinkingTrianglesSets = new[] { "0,1,2,4,6", "2,3,0,5,6,4", "0,4,6,7,2", "6,1,2,3,4,0" }; // all hold 0,2,4,6: every removal shows
 		m.triangles = new Type3Triangle[8];
 		for (int i = 0; i < 8; i++)
 		{
@@ -173,5 +173,64 @@ public static class ModulePrefabs1to5
 		GameObject s = Part("Submit", r.transform, 0.4f, -0.4f);
 		s.AddComponent<Type5SubmittButton>().bodySpriteRenderer = s.GetComponent<SpriteRenderer>();
 		return r;
+	}
+}
+
+/// <summary>Driving modules 1 to 5 in slot 0 of the normal game scene.</summary>
+public static class ModuleDrive
+{
+	public static T Get<T>(object o, string field)
+	{
+		return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+	}
+
+	/// <summary>Plays a round with the module in slot 0 (dummies elsewhere) and zooms in on it.</summary>
+	public static T Play<T>(int n, bool zoom = true) where T : Component
+	{
+		ModulePrefabs1to5.RegisterAll();
+		GameScene.Play(GameScene.Normal, "_Prefabs/ModuleType" + n);
+		if (zoom) GameScene.ZoomTo(0);
+		return GameScene.ModuleIn(0).GetComponent<T>();
+	}
+
+	/// <summary>The debug panel's way: sets the cover, battery and serial rolls and spawns a fresh module in slot 0.</summary>
+	public static T Regenerate<T>(int n, int cover, int battery, int serial) where T : Component
+	{
+		Object.FindObjectOfType<MainCover>().GenerateDebugCover(cover);
+		Object.FindObjectOfType<MainBattery>().GenerateDebugBattery(battery);
+		Object.FindObjectOfType<MainSerialNumber>().GenerateDebugSerialNumber(serial);
+		GameScene.Manager.GenerateDebugModule(0, Resources.Load("_Prefabs/ModuleType" + n) as GameObject);
+		Camera c = GameScene.Camera;
+		Engine.RunUntil(() => c.orthographicSize == 5f && c.transform.position.x == 0f && c.transform.position.y == 0f, 6f, GameScene.Dt);
+		GameScene.Run(0.6f);
+		GameScene.ZoomTo(0);
+		return GameScene.ModuleIn(0).GetComponent<T>();
+	}
+
+	public static Animator Arm { get { return GameScene.Slots[0].Find("ArmIndicator").GetComponent<Animator>(); } }
+
+	public static void Press(Component c) { GameScene.TouchAt(c.gameObject, TouchPhase.Began); GameScene.TouchAt(c.gameObject, TouchPhase.Ended); }
+
+	/// <summary>Disarmed: armOff after the feedback delay, nothing else failed.</summary>
+	public static void AssertDisarmed(Module m, int fails = 0)
+	{
+		GameScene.Run(0.7f);
+		Xunit.Assert.False(m.isArmed);
+		Xunit.Assert.Contains("armOff", Arm.TriggerLog);
+		Xunit.Assert.Equal(fails, m.noOfDisarmFails);
+		Xunit.Assert.Empty(Engine.Exceptions);
+	}
+
+	/// <summary>The wrong input costs the module's penalty: disarmFail and the countdown cut by it beyond the seconds run.</summary>
+	public static void AssertPenalty(Module m, System.Action wrong)
+	{
+		int before = GameScene.Timer.currentTimeLeft;
+		float t0 = Time.time;
+		wrong();
+		GameScene.Run(2.5f);
+		Xunit.Assert.True(m.isArmed);
+		Xunit.Assert.Equal(new[] { "disarmFail" }, Arm.TriggerLog);
+		Xunit.Assert.Equal(1, m.noOfDisarmFails);
+		Xunit.Assert.InRange(before - GameScene.Timer.currentTimeLeft - (int)(Time.time - t0), m.baseDisarmFailTimePenalty - 1, m.baseDisarmFailTimePenalty + 2);
 	}
 }
