@@ -124,14 +124,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (go.destroyed || !go.activeInHierarchy) continue;
-				foreach (Component c in go.components.ToArray())
-				{
-					if (c is AudioSource) ((AudioSource)c).Enabled();
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb == null || mb.destroyed || !go.activeInHierarchy) continue;
-					Awake(mb);
-					if (mb.enabled && !mb.onEnableCalled && !mb.destroyed) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
-				}
+				foreach (Component c in go.components.ToArray()) Activate(c);
 			}
 		}
 
@@ -248,11 +241,21 @@ namespace UnityEngine
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null) return;
 			behaviours.Add(mb);
-			if (deferAwake == 0 && go.activeInHierarchy)
-			{
-				Awake(mb);
-				if (mb.enabled && !mb.destroyed && !mb.onEnableCalled && go.activeInHierarchy) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
-			}
+			if (deferAwake == 0) Activate(mb);
+		}
+
+		/// <summary>
+		/// A component of an active object comes alive: Awake once, then OnEnable while it is enabled and
+		/// Awake left its object active; an audio source set to play on awake starts.
+		/// </summary>
+		static void Activate(Component c)
+		{
+			if (c.destroyed || !c.gameObject.activeInHierarchy) return;
+			if (c is AudioSource) ((AudioSource)c).Enabled();
+			MonoBehaviour mb = c as MonoBehaviour;
+			if (mb == null) return;
+			Awake(mb);
+			if (mb.enabled && !mb.onEnableCalled && !mb.destroyed && mb.gameObject.activeInHierarchy) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
 		}
 
 		static void Awake(MonoBehaviour mb)
@@ -279,19 +282,11 @@ namespace UnityEngine
 			{
 				foreach (Component c in g.components.ToArray())
 				{
-					if (now && g.activeInHierarchy && c is AudioSource) ((AudioSource)c).Enabled();
+					if (now) { Activate(c); continue; }
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb == null || mb.destroyed) continue;
-					if (now && g.activeInHierarchy)
-					{
-						Awake(mb);
-						if (mb.enabled && !mb.onEnableCalled && !mb.destroyed && g.activeInHierarchy) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
-					}
-					else if (!now)
-					{
-						if (mb.onEnableCalled) { mb.onEnableCalled = false; CallMessage(mb, "OnDisable", null, false); }
-						StopAllCoroutines(mb);
-					}
+					if (mb.onEnableCalled) { mb.onEnableCalled = false; CallMessage(mb, "OnDisable", null, false); }
+					StopAllCoroutines(mb);
 				}
 			}
 		}
@@ -300,12 +295,7 @@ namespace UnityEngine
 		{
 			MonoBehaviour mb = b as MonoBehaviour;
 			if (mb == null || mb.destroyed || mb.gameObject.isAsset || deferAwake > 0 || !mb.gameObject.activeInHierarchy) return;
-			if (mb.enabled && !mb.onEnableCalled)
-			{
-				Awake(mb);
-				mb.onEnableCalled = true;
-				CallMessage(mb, "OnEnable", null, false);
-			}
+			if (mb.enabled && !mb.onEnableCalled) Activate(mb);
 			else if (!mb.enabled && mb.onEnableCalled)
 			{
 				mb.onEnableCalled = false;
@@ -624,17 +614,9 @@ namespace UnityEngine
 					objects.Add(g);
 					foreach (Component c in g.components) if (c is MonoBehaviour) behaviours.Add((MonoBehaviour)c);
 				}
-				foreach (GameObject g in all)
+				if (deferAwake == 0)
 				{
-					if (deferAwake > 0 || !g.activeInHierarchy) continue;
-					foreach (Component c in g.components.ToArray())
-					{
-						if (c is AudioSource) ((AudioSource)c).Enabled();
-						MonoBehaviour mb = c as MonoBehaviour;
-						if (mb == null || mb.destroyed) continue;
-						Awake(mb);
-						if (mb.enabled && !mb.onEnableCalled && !mb.destroyed && g.activeInHierarchy) { mb.onEnableCalled = true; CallMessage(mb, "OnEnable", null, false); }
-					}
+					foreach (GameObject g in all) foreach (Component c in g.components.ToArray()) Activate(c);
 				}
 			}
 			return original is GameObject ? (Object)root : map[original];
