@@ -8,11 +8,7 @@ using static StoreScenes;
 
 public class StoreTests
 {
-	// Test-only stores: one that pays, one that holds the purchase and later passes it to the stand-in's own store.
-	class PayingStore : IStore
-	{
-		public void Purchase(Product product, IStoreListener listener) { listener.ProcessPurchase(new PurchaseEventArgs(product)); }
-	}
+	// A test-only store that holds the purchase and later passes it to the stand-in's own store.
 
 	class HeldStore : IStore
 	{

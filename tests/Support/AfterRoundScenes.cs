@@ -199,10 +199,4 @@ public static class AfterRound
 		r.rateForRewardPopup = Rating("RateForReward", -6f);
 		r.rateWithoutRewardPopup = Rating("RateWithout", 2f);
 	}
-
-	/// <summary>A store that pays every purchase (tests only).</summary>
-	public class PayingStore : IStore
-	{
-		public void Purchase(Product product, IStoreListener listener) { listener.ProcessPurchase(new PurchaseEventArgs(product)); }
-	}
 }

@@ -4,6 +4,7 @@
  */
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,4 +36,10 @@ public static class Host
 		Assert.True(Engine.RunUntil(() => Engine.SceneLoads.Count > 1, 30f), "the first scene asked for no next scene");
 		Engine.Frame();
 	}
+}
+
+/// <summary>A store that pays every purchase: tests only. The game's own IAP_Manager.ProcessPurchase unlocks.</summary>
+public class PayingStore : IStore
+{
+	public void Purchase(Product product, IStoreListener listener) { listener.ProcessPurchase(new PurchaseEventArgs(product)); }
 }

@@ -106,11 +106,6 @@ public static class MenuScenes
 		IAP_Manager.Instance.BuyNonConsumable();
 	}
 
-	class PayingStore : IStore
-	{
-		public void Purchase(Product product, IStoreListener listener) { listener.ProcessPurchase(new PurchaseEventArgs(product)); }
-	}
-
 	public class HowToPlayScene { public GameObject Popup, Body, Close, Panel, Markers; public StandardButton Left, Right; }
 
 	public static HowToPlayScene HowToPlay()
