@@ -566,10 +566,6 @@ namespace UnityEngine
 		{
 			invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
 		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Any(i => i.owner == owner && i.method == method);
-		}
 
 		static void RunInvokes()
 		{
