@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class SoundManager : MonoBehaviour {
     public static SoundManager	Instance = null;
@@ -8,6 +9,8 @@ public class SoundManager : MonoBehaviour {
 
 	public float		originalSFXVolume = 1.00f;
 	public float		originalMusicVolume = 0.80f;
+
+	private Dictionary<AudioClip, float> sfxStartTimes = new Dictionary<AudioClip, float>();	//When PlayRandomizedSfx last started each clip (for its cool-down).
 
 	//Awake is always called before any Start functions
 	void Awake()
@@ -62,8 +65,21 @@ public class SoundManager : MonoBehaviour {
 	/// <param name="pitchRangeMax">High pitch range.</param>
 	/// <param name="volumeMultiplier"> Volume multiplexer.</param>
 	/// <param name="allowSoundOverlap">If set to <c>true</c> allow sound overlap.</param>
+	/// <param name="useSfxCoolDown">If set to <c>true</c> the clip is not started again within coolDownTime.</param>
+	/// <param name="coolDownTime">Cool-down time in seconds.</param>
 	public void PlayRandomizedSfx(AudioClip clip, float pitchRangeMin, float pitchRangeMax, bool allowSoundOverlap = true, float volumeMultiplier = 1f, bool useSfxCoolDown = false, float coolDownTime = 0f)
 	{
+		//With the cool-down, a clip started here less than coolDownTime ago is not started again.
+		if (clip != null)
+		{
+			float lastStartTime;
+			if (useSfxCoolDown && sfxStartTimes.TryGetValue(clip, out lastStartTime) && Time.time - lastStartTime < coolDownTime)
+			{
+				return;
+			}
+			sfxStartTimes[clip] = Time.time;
+		}
+
 		//Generate a random number between pitchRangeMin and pitchRangeMax and assign it to randomPitch
 		float randomPitch = Random.Range (pitchRangeMin, pitchRangeMax);
 

@@ -169,8 +169,12 @@ public class BombRoundTests
 		Assert.Equal(3, Event("bombExploded")["noOfModules"]);
 		Assert.Equal("exploded", Event("gameEnded")["endType"]);
 		Assert.Equal(3, Analytics.Events.Count(e => e.Key == "DummyModule"));
+		Engine.RegisterScene(AfterRound.Lose, AfterRound.BuildLose);
 		G.FinishExplosion();
 		Assert.Equal("03b_Lose", Engine.ActiveSceneName);
+		G.Run(4f);
+		AudioSource music = SoundManager.Instance.musicSource;
+		Assert.True(music.isPlaying && music.clip.name == "LoseMusic");
 	}
 
 	[Fact]

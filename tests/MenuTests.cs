@@ -391,6 +391,7 @@ public class MenuTests
 		MenuBackgroundTicks t = ticks.AddComponent<MenuBackgroundTicks>();
 		t.musicAudioSource = Obj("Music", ticks.transform).AddComponent<AudioSource>();
 		t.musicAudioSource.volume = 0.5f;
+		t.musicAudioSource.clip = new AudioClip("MenuMusic", 60f);
 		t.musicAudioSource.Play();
 		TextMeshProUGUI text = null;
 		Load("01h_LoadingScene", () =>

@@ -36,6 +36,8 @@ public class StoreTests
 		Boot();
 		Engine.LoadSceneNow(About);
 		Assert.True(Engine.RunUntil(() => Sent("fullVersionInfoOpened"), 1f, 0.05f));
+		Assert.True(Engine.RunUntil(() => Screens[1].TriggerLog.Contains("show"), 1f, 0.05f));
+		Assert.Single(SoundManager.Instance.sfxChannels, s => s.clip == ScreenSound);	// the second screen's sound is held back by its 0.4 s cool-down
 		foreach (AudioClip clip in new[] { ScreenSound, FeatureSound, ButtonSound })
 		{
 			Assert.True(Engine.RunUntil(() => Playing(clip), 4f, 0.05f), clip.name);

@@ -137,7 +137,7 @@ namespace UnityEngine
 		public void Play() { PlayDelayed(0f); }
 		public void PlayDelayed(float delay)
 		{
-			_isPlaying = true;
+			_isPlaying = clip != null;
 			_delay = delay;
 			_position = 0f;
 			if (!playing.Contains(this)) playing.Add(this);
