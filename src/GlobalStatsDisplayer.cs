@@ -2,8 +2,8 @@
  * Keeps a single persistent object that downloads global player statistics, advances them locally
  * between downloads, and shows them in rotating feed slots found in each scene. Awake makes the
  * first instance the singleton and keeps it across scene loads. Every active-scene change calls
- * CheckToShowGlobalNews, which restarts the feed. The first time data exists, it also starts a
- * once-per-second loop that extrapolates the numbers and starts a new download after 600 seconds.
+ * CheckToShowGlobalNews, which restarts the feed. Init starts a once-per-second loop that makes the
+ * first download, extrapolates the numbers and starts a new download after 600 seconds.
  * GlobalStatsData parses a dash-separated server string of totals and per-day deltas, then grows
  * the totals at those daily rates.
  */
@@ -64,7 +64,8 @@ public class GlobalStatsDisplayer : MonoBehaviour {
         UnityEngine.SceneManagement.SceneManager.activeSceneChanged += OnSceneChanged;
 
         _feedSlots = new List<GlobalStatsFeedSlot>();
-        DownloadStatsData();
+        _currentUpdateCoroutine = CoR_UpdateStatsData();
+        StartCoroutine(_currentUpdateCoroutine);
     }
 
     void DownloadStatsData()
@@ -145,8 +146,8 @@ public class GlobalStatsDisplayer : MonoBehaviour {
             return;
         }
 
-        // The update loop starts only once data exists, and it is never started twice because its
-        // handle stays set.
+        // The update loop is started by Init, and it is never started twice because its handle
+        // stays set.
         if (_currentUpdateCoroutine == null)
         {
             _currentUpdateCoroutine = CoR_UpdateStatsData();

@@ -48,7 +48,7 @@ public class GlobalStatsTests
 			// Per day 86400 is one per second: 1, 2, 3, 4 (and 7 for all bombs).
 			server.Body = "2000-86400-6000-172800-400-259200-1000-345600";
 			Assert.True(Engine.RunUntil(() => server.Requests == 2, 700f, 0.05f));
-			Assert.InRange(Time.time, 600f, 601.5f);
+			Assert.InRange(Time.time, 601f, 602.5f); // 600 s after the first download, at the update loop's first tick
 			Engine.Run(0.1f, 0.05f); // the answer is read on the next frame
 			Dictionary<string, int[]> served = new Dictionary<string, int[]> {
 				{ "Civilian casualties", new[] { 2000, 1 } }, { "Civilians saved", new[] { 6000, 2 } }, { "Bombs exploded", new[] { 400, 3 } },
@@ -69,17 +69,32 @@ public class GlobalStatsTests
 		}
 	}
 
-	[Theory]
-	[InlineData("1200-0-5400-0-320-0-910")]
-	[InlineData(null)]
-	public void WithFewerThanEightNumbersOrNoServerNoFeedLineShowsAndTheGameGoesOn(string answer)
+	[Fact]
+	public void WithFewerThanEightNumbersNoFeedLineShowsAndTheGameGoesOn()
 	{
 		Host.Fresh();
-		using (new StatsServer(answer))
+		using (new StatsServer("1200-0-5400-0-320-0-910"))
 		{
 			StatsScene.Open(3);
 			Assert.False(Engine.RunUntil(() => StatsScene.Lines().Length > 0, 30f, 0.05f));
 			Assert.Equal(StatsScene.Name, Engine.ActiveSceneName);
+			Assert.Empty(Engine.Exceptions);
+		}
+	}
+
+	[Fact]
+	public void WithNoServerAtLaunchTheGameGoesOnAndTheNextDownloadShowsTheServedStats()
+	{
+		Host.Fresh();
+		last = null;
+		using (StatsServer server = new StatsServer(null))
+		{
+			StatsScene.Open(3);
+			Assert.False(Engine.RunUntil(() => StatsScene.Lines().Length > 0, 30f, 0.05f));
+			Assert.Equal(StatsScene.Name, Engine.ActiveSceneName);
+			server.Listen("1200-0-5400-0-320-0-910-0");
+			Assert.True(Engine.RunUntil(() => server.Requests == 1, 700f, 0.05f));
+			Assert.Equal("Civilian casualties: 1200", StatsScene.Texts[NextLine(10f)].text);
 			Assert.Empty(Engine.Exceptions);
 		}
 	}

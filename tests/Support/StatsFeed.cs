@@ -10,27 +10,30 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>The game's server on 127.0.0.1 for one test: answers the stats address with Body and points
-/// GAME_SERVER_URL at itself, restoring the setting on Dispose. body null: nothing listens at the address.</summary>
+/// GAME_SERVER_URL at itself, restoring the setting on Dispose. body null: nothing listens at the address until Listen.</summary>
 public sealed class StatsServer : IDisposable
 {
 	const string Setting = "GAME_SERVER_URL";
 	readonly string old = Environment.GetEnvironmentVariable(Setting);
-	readonly HttpListener listener;
+	readonly string url = "http://127.0.0.1:" + FreePort();
+	HttpListener listener;
 	public volatile string Body;
 	public int Requests;
 
 	public StatsServer(string body)
 	{
-		Body = body;
-		string url = "http://127.0.0.1:" + FreePort();
-		if (body != null)
-		{
-			listener = new HttpListener();
-			listener.Prefixes.Add(url + "/");
-			listener.Start();
-			new Thread(Serve) { IsBackground = true }.Start();
-		}
+		if (body != null) Listen(body);
 		Environment.SetEnvironmentVariable(Setting, url);
+	}
+
+	/// <summary>The server comes up at the address and answers with body.</summary>
+	public void Listen(string body)
+	{
+		Body = body;
+		listener = new HttpListener();
+		listener.Prefixes.Add(url + "/");
+		listener.Start();
+		new Thread(Serve) { IsBackground = true }.Start();
 	}
 
 	void Serve()
