@@ -138,11 +138,13 @@ public class Modules1to5Tests
 		int[] off = (int[])right.Clone();
 		off[3] = (off[3] + 1) % 4;
 		StopDiscs(m, off);
-		Assert.All(m.chevrons, c => Assert.True(c.isFullStoped));
+		Assert.All(m.chevrons, c => Assert.True(c.isFullStoped && c.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled));
 		GameScene.Run(1f);
 		Assert.True(mod.isArmed);
 		Press(m.chevrons[3]);
+		m.pointersColliders[3].transform.position = (m.areasColliders[0].transform.position + m.areasColliders[1].transform.position) / 2f;
 		GameScene.Run(0.5f);
+		Assert.False(m.chevrons[3].transform.GetChild(0).GetComponent<SpriteRenderer>().enabled);
 		m.pointersColliders[3].transform.position = m.areasColliders[right[3]].transform.position;
 		Press(m.chevrons[3]);
 		GameScene.Run(1.2f);

@@ -13,12 +13,13 @@ public static class ModulePrefabs1to5
 		return g;
 	}
 
-	/// <summary>A touchable part: sprite, box collider and the clickable marker.</summary>
-	static GameObject Part(string name, Transform parent, float x, float y, float size = 0.12f)
+	/// <summary>A touchable part: sprite, box (or round) collider and the clickable marker.</summary>
+	static GameObject Part(string name, Transform parent, float x, float y, float size = 0.12f, bool round = false)
 	{
 		GameObject g = Go(name, parent, x, y);
 		g.AddComponent<SpriteRenderer>();
-		g.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
+		if (round) g.AddComponent<CircleCollider2D>().radius = size / 2f;
+		else g.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
 		g.AddComponent<ClickableElement>();
 		return g;
 	}
@@ -121,7 +122,7 @@ public static class ModulePrefabs1to5
 		return r;
 	}
 
-	/// <summary>Four direction areas (0..3) around the module, and four discs, each with a pointer child.</summary>
+	/// <summary>Four direction areas (0..3) around the module, and four round discs, each with a pointer child (the only box).</summary>
 	static GameObject Type4()
 	{
 		GameObject r = Root("ModuleType4", "rotatingDiscs");
@@ -140,7 +141,7 @@ public static class ModulePrefabs1to5
 		m.pointersColliders = new Collider2D[4];
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject disc = Part("Disc" + i, r.transform, -0.3f + 0.2f * i, 0.1f * (i % 2), 0.1f);
+			GameObject disc = Part("Disc" + i, r.transform, -0.3f + 0.2f * i, 0.1f * (i % 2), 0.1f, true);
 			disc.AddComponent<Animator>();
 			m.chevrons[i] = disc.AddComponent<Type4Chevron>();
 			m.chevrons[i].moduleType4 = m;

@@ -1,7 +1,7 @@
 /*
- * Stand-in for the engine's 2D physics as the scripts use it: box colliders in world space, a point
- * raycast (Physics2D.Raycast with a zero direction), IsTouching, and OnTriggerEnter2D when a trigger's
- * box starts to overlap another collider's box.
+ * Stand-in for the engine's 2D physics as the scripts use it: box and circle colliders in world space, a
+ * point raycast (Physics2D.Raycast with a zero direction), IsTouching, and OnTriggerEnter2D when a trigger
+ * starts to overlap another collider (a circle meets another circle by that one's bounding box).
  */
 using System;
 using System.Collections.Generic;
@@ -32,6 +32,23 @@ namespace UnityEngine
 		}
 	}
 
+	public class CircleCollider2D : Collider2D
+	{
+		public Vector2 offset;
+		public float radius = 0.5f;
+
+		internal override bool GetBox(out Vector2 min, out Vector2 max)
+		{
+			Vector3 s = transform.lossyScale;
+			Vector3 p = transform.position;
+			float cx = p.x + offset.x * s.x, cy = p.y + offset.y * s.y;
+			float r = Math.Abs(radius) * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+			min = new Vector2(cx - r, cy - r);
+			max = new Vector2(cx + r, cy + r);
+			return true;
+		}
+	}
+
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
@@ -58,6 +75,7 @@ namespace UnityEngine
 				Vector2 min, max;
 				if (!c.GetBox(out min, out max)) continue;
 				if (origin.x < min.x || origin.x > max.x || origin.y < min.y || origin.y > max.y) continue;
+				if (!Reaches(c, origin, origin)) continue;
 				float z = c.transform.position.z;
 				if (z <= bestZ)
 				{
@@ -79,7 +97,17 @@ namespace UnityEngine
 		{
 			Vector2 amin, amax, bmin, bmax;
 			if (!a.GetBox(out amin, out amax) || !b.GetBox(out bmin, out bmax)) return false;
-			return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y;
+			return amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && Reaches(a, bmin, bmax) && Reaches(b, amin, amax);
+		}
+
+		/// <summary>A box collider, or a circle that holds some point of the box min..max (a point when min is max).</summary>
+		static bool Reaches(Collider2D c, Vector2 min, Vector2 max)
+		{
+			Vector2 cmin, cmax;
+			if (!(c is CircleCollider2D) || !c.GetBox(out cmin, out cmax)) return true;
+			float r = (cmax.x - cmin.x) / 2f, x = cmin.x + r, y = cmin.y + r;
+			float dx = x - Math.Max(min.x, Math.Min(x, max.x)), dy = y - Math.Max(min.y, Math.Min(y, max.y));
+			return dx * dx + dy * dy <= r * r;
 		}
 
 		internal static void CheckTriggers()
