@@ -16,13 +16,18 @@ public class Modules1to5Tests
 		Press(b);
 	}
 
+	/// <summary>The manual's stage 1 colours (more than 240 s left) for the letter the seed shows (ModuleType1's stage strings).</summary>
+	static readonly Dictionary<char, string[]> Stage1Colours = new Dictionary<char, string[]> { { 'C', new[] { "Y", "B", "R" } } };
+
 	[Fact]
 	public void Module1StopsOnTheLettersColoursToDisarmAndAWrongColourCostsTime()
 	{
 		Host.Fresh(11);
 		ModuleType1 m = Play<ModuleType1>(1);
 		Module mod = m.GetComponent<Module>();
-		List<string> right = Get<List<string>>(m, "currentlyCorrectColors");
+		Assert.True(Engine.RunUntil(() => m.myLetter.GetComponent<Animator>().TriggerLog.Contains("nextLetter"), 2f, GameScene.Dt));
+		m.myLetter.SendMessage("DisplayNewLetter");
+		string[] right = Stage1Colours["ABCDEFG"[System.Array.IndexOf(m.myLetter.possibleLettersSprites, m.myLetter.myLetter.sprite)]];
 		string wrong = new[] { "B", "R", "Y" }.First(c => c != right[0]);
 		AssertPenalty(mod, () => { StopOn(m.lightButtons[0], wrong); StopOn(m.lightButtons[1], right[1]); StopOn(m.lightButtons[2], right[2]); });
 		Press(m.lightButtons[0]);
@@ -54,6 +59,9 @@ public class Modules1to5Tests
 		AssertDisarmed(m.GetComponent<Module>());
 	}
 
+	/// <summary>The manual's password for the code text the seed shows (ModuleType2's passwords and encodings).</summary>
+	static readonly Dictionary<string, string> Passwords = new Dictionary<string, string> { { "701110970090", "TOWER" } };
+
 	[Fact]
 	public void Module2SubmitsEveryPickerOnItsCorrectLetterToDisarmAndOneOffCostsTime()
 	{
@@ -61,16 +69,18 @@ public class Modules1to5Tests
 		ModuleType2 m = Play<ModuleType2>(2);
 		Module mod = m.GetComponent<Module>();
 		Type2Picker[] pickers = { m.picker1, m.picker2, m.picker3, m.picker4, m.picker5 };
-		GameObject submit = m.transform.Find("Submit").gameObject;
+		Transform submit = m.transform.Find("Submit");
+		string password = Passwords[m.codeText.text];
+		Sprite[] shown = password.Select(c => Get<Sprite>(m.GetComponent<T02LetterSprites>(), c.ToString())).ToArray();
 		for (int i = 0; i < 5; i++)
 		{
-			int target = i == 0 ? 1 : 0;
-			while (pickers[i].currentLetterIndex != target) Press(pickers[i].transform.Find("Up"));
+			for (int n = 0; n < 6 && pickers[i].myLeter.sprite != shown[i]; n++) Press(pickers[i].transform.Find("Up"));
+			Assert.Equal(shown[i], pickers[i].myLeter.sprite);
 		}
-		AssertPenalty(mod, () => Press(submit.transform));
+		AssertPenalty(mod, () => { Press(m.picker1.transform.Find("Up")); Press(submit); });
 		Press(m.picker1.transform.Find("Down"));
-		Assert.Equal(0, m.picker1.currentLetterIndex);
-		Press(submit.transform);
+		Assert.Equal(shown[0], m.picker1.myLeter.sprite);
+		Press(submit);
 		AssertDisarmed(mod, 1);
 	}
 
@@ -171,20 +181,41 @@ public class Modules1to5Tests
 		}
 	}
 
+	/// <summary>The manual's 15-button layout for the Morse letter the seed flashes (ModuleType5's examples).</summary>
+	static readonly Dictionary<string, string> Layouts = new Dictionary<string, string> { { "1", "111010010010010" } }; // T: a dash
+
+	/// <summary>One round of the light's flashes after its long pause: 0 for a dot (0.4 s on), 1 for a dash (1.2 s).</summary>
+	static string Flashes(Animator light)
+	{
+		string morse = null;
+		bool was = light.GetBool("isOn");
+		float since = Time.time;
+		Assert.True(Engine.RunUntil(() =>
+		{
+			bool on = light.GetBool("isOn");
+			if (on == was) return !on && !string.IsNullOrEmpty(morse) && Time.time - since > 1f;
+			if (on && Time.time - since > 1f) morse = "";
+			else if (!on && morse != null) morse += Time.time - since > 0.8f ? "1" : "0";
+			was = on;
+			since = Time.time;
+			return false;
+		}, 12f, GameScene.Dt));
+		return morse;
+	}
+
 	[Fact]
-	public void Module5SubmitsExactlyTheLayoutsButtonsToDisarmAndAnyOtherLayoutCostsTime()
+	public void Module5SubmitsTheFlashedLettersLayoutToDisarmAndAnExtraButtonCostsTime()
 	{
 		Host.Fresh(51);
 		ModuleType5 m = Play<ModuleType5>(5);
 		Module mod = m.GetComponent<Module>();
-		int[] layout = Get<int[]>(m, "correctButtonsLayout");
 		Transform submit = m.transform.Find("Submit");
 		Animator light = Get<Animator>(m.morse, "_lightAnimator");
-		Assert.True(Engine.RunUntil(() => light.GetBool("isOn"), 3f, GameScene.Dt));
-		for (int i = 0; i < 15; i++) if ((layout[i] == 1) != (i == 0)) Press(m.buttons[i]);
+		string layout = Layouts[Flashes(light)];
+		int extra = layout.IndexOf('0');
+		for (int i = 0; i < 15; i++) if (layout[i] == '1' || i == extra) Press(m.buttons[i]);
 		AssertPenalty(mod, () => Press(submit));
-		Press(m.buttons[0]);
-		Assert.Equal(layout, m.buttons.Select(b => b.isOn ? 1 : 0));
+		Press(m.buttons[extra]);
 		Press(submit);
 		AssertDisarmed(mod, 1);
 		Assert.False(light.GetBool("isOn"));
