@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -181,14 +182,16 @@ public class Modules6to8Tests
 	{
 		Module m = Play(2, M8);
 		G.ZoomTo(0);
-		int[] set = m.GetComponent<ModuleType8>().correctSet;
+		// The manual's rows for the symbols seed 2 shows: true, break the lock's current; false, let it pass.
+		Dictionary<string, bool> manual = new Dictionary<string, bool> { { "break3", true }, { "break4", true }, { "pass0", false }, { "pass2", false }, { "pass3", false } };
+		bool[] brk = m.GetComponent<ModuleType8>().symbolPlaceholders.Select(s => manual[s.sprite.name]).ToArray();
 		Type8AnswerPlates answer = m.GetComponentInChildren<Type8AnswerPlates>();
 		Type8ContactPlate[] north = answer.northPlates;
 		GameObject sw = m.GetComponentInChildren<T08SingleSwitchOnPlate>().gameObject;
 		CostsTime(m, 10, () => G.Tap(sw));
-		int pass = Array.IndexOf(set, 1);
-		for (int i = 0; i < 5; i++) if (set[i] == 0 || i == pass) BreakLock(north[i]);
-		Assert.All(Enumerable.Range(0, 5), i => Assert.Equal(set[i] == 0 || i == pass, north[i].lockBroken && north[i].myTwin.lockBroken));
+		int pass = Array.IndexOf(brk, false);
+		for (int i = 0; i < 5; i++) if (brk[i] || i == pass) BreakLock(north[i]);
+		Assert.All(Enumerable.Range(0, 5), i => Assert.Equal(brk[i] || i == pass, north[i].lockBroken && north[i].myTwin.lockBroken));
 		CostsTime(m, 10, () => G.Tap(sw));
 		// A second tap on the pass lock's isolator takes it out: the plates close again.
 		G.Tap(north[pass].transform.parent.parent.Find("Isolator").gameObject);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,10 +18,10 @@ public class Modules9to10Tests
 
 	static bool Open(Object door) { return P.Own<bool>(door, "isOpen"); }
 
-	// Presses, for each colour, as many of its buttons as the module's set-up counts.
-	static void PressColors(Type9ColorButtonsController colors, int extraOf = -1)
+	// Presses, for each colour, as many of its buttons as the counts given (by default the module's set-up counts).
+	static void PressColors(Type9ColorButtonsController colors, int extraOf = -1, int[] counts = null)
 	{
-		int[] counts = P.Own<int[]>(colors, "correctColorsCounts");
+		counts = counts ?? P.Own<int[]>(colors, "correctColorsCounts");
 		for (int c = 0; c < 3; c++)
 			foreach (Type9ColorButton b in colors.buttons.Where(b => b.myColorIndex == c).Take(counts[c] + (c == extraOf ? 1 : 0))) G.Tap(b);
 	}
@@ -33,20 +34,28 @@ public class Modules9to10Tests
 		Module module = Play("_Prefabs/ModuleType9", 3);
 		ModuleType9 m = module.GetComponent<ModuleType9>();
 		Type9DateButtonsController date = m.dateController;
-		PressColors(m.colorController);
+		// The manual's rows for what seed 3 shows: name and gate letter give the colour counts (green, blue, red), the name
+		// its date; the second door's colour gives four letter sets, and the set whose letters all show is the one to press.
+		Dictionary<string, int[]> colorCounts = new Dictionary<string, int[]> { { "Ada gate1", new[] { 1, 1, 1 } } };
+		Dictionary<string, int[]> dates = new Dictionary<string, int[]> { { "Ada", new[] { 1, 8, 1, 5 } } };
+		Dictionary<string, int[][]> letterSets = new Dictionary<string, int[][]> { { "doorColor0", new[] { new[] { 0, 1, 2 }, new[] { 3, 4, 5 }, new[] { 6, 7, 8 }, new[] { 9, 10, 11 } } } };
+		PressColors(m.colorController, counts: colorCounts[m.famousName.text + " " + m.mainGreekLetter.sprite.name]);
 		G.Run(3f);
 		Assert.True(Open(m.colorController.mainDoor));
 		Assert.Equal(2.55f, m.colorController.mainDoor.transform.localPosition.y);
 		Assert.False(m.colorController.mainDoor.GetComponentInChildren<SpriteRenderer>().enabled); // the shredder hid the part
 
-		foreach (Type9LetterButton b in m.letterController.letterButtons.Where(b => b.isRequired)) G.Tap(b);
+		Type9LetterButton[] buttons = m.letterController.letterButtons;
+		string[] glyphs = buttons.Select(b => b.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite.name).ToArray();
+		int[] set = letterSets[m.letterController.secondDoorSpriteRenderers[0].sprite.name].Single(l => l.All(i => glyphs.Contains("greek" + i)));
+		for (int i = 0; i < 6; i++) if (set.Any(l => glyphs[i] == "greek" + l)) G.Tap(buttons[i]);
 		G.Run(3f);
 		Assert.True(Open(m.letterController.secondDoor));
 		Assert.All(date.dateDigits, d => Assert.True(d.enabled && d.color.a == 1f));
 
-		int[] correct = P.Own<int[]>(date, "correctDate");
+		int[] year = dates[m.famousName.text];
 		for (int i = 0; i < 4; i++)
-			while (date.datePickers[i].currentDigitIndex != correct[i]) G.Tap(date.datePickers[i].transform.Find("Up").gameObject);
+			while (date.dateDigits[i].sprite.name != "digit" + year[i]) G.Tap(date.datePickers[i].transform.Find("Up").gameObject);
 		Assert.True(module.isArmed);
 		G.Run(1.6f);
 		Assert.False(module.isArmed);
@@ -99,18 +108,23 @@ public class Modules9to10Tests
 	{
 		Module module = Play("_Prefabs/ModuleType10", 3);
 		T10dotsController dots = Dots(module);
+		T10letter letter = module.GetComponentInChildren<T10letter>();
+		// The manual's rows for what seed 3 shows: the last map laid ("-" at first) and the shown letter give the next map;
+		// the map's dots; the letter's colour is A/E 1, B/F 2, C/G 3, D/H 4.
+		Dictionary<string, int> next = new Dictionary<string, int> { { "-B", 4 }, { "4D", 5 }, { "5G", 6 } };
+		Dictionary<int, int[]> mapDots = new Dictionary<int, int[]> { { 4, new[] { 17, 20, 21 } }, { 5, new[] { 3, 4, 7 } }, { 6, new[] { 0, 5, 6 } } };
+		string last = "-";
 		for (int stage = 0; stage < 3; stage++)
 		{
-			Assert.Equal(stage + 1, dots.correctMaps.Count);
-			T10map map = dots.correctMaps[stage];
-			T10letter letter = module.GetComponentInChildren<T10letter>();
-			letter.SendMessage("UpdateLetterSprite"); // the "nextLetter" clip's event: the map's colour is the shown letter's
-			Assert.Equal(map.MapColor, module.GetComponent<ModuleType10>().ColorIndexFromLeter(((char)('A' + System.Array.IndexOf(letter.letters, letter.myLetterSprite.sprite))).ToString()));
-			Pick(module, map.MapColor);
-			Colour(module, map);
+			Assert.Equal(stage + 1, letter.myAnim.TriggerLog.Count(t => t == "nextLetter"));
+			letter.SendMessage("UpdateLetterSprite"); // the "nextLetter" clip's event
+			char shown = (char)('A' + System.Array.IndexOf(letter.letters, letter.myLetterSprite.sprite));
+			int map = next[last + shown];
+			Pick(module, "ABCDEFGH".IndexOf(shown) % 4 + 1);
+			foreach (int d in mapDots[map]) G.Tap(dots.myDots[d]);
+			last = map.ToString();
 		}
-		Assert.Equal(3, dots.correctMaps.Count);
-		Assert.Equal(3, module.GetComponentInChildren<T10letter>().myAnim.TriggerLog.Count(t => t == "nextLetter"));
+		Assert.Equal(3, letter.myAnim.TriggerLog.Count(t => t == "nextLetter"));
 		G.Run(1f);
 		Assert.False(module.isArmed);
 		Assert.Contains("armOff", ArmIndicator().TriggerLog);
