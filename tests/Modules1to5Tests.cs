@@ -182,7 +182,7 @@ public class Modules1to5Tests
 	}
 
 	/// <summary>The manual's 15-button layout for the Morse letter the seed flashes (ModuleType5's examples).</summary>
-	static readonly Dictionary<string, string> Layouts = new Dictionary<string, string> { { "1", "111010010010010" } }; // T: a dash
+	static readonly Dictionary<string, string> Layouts = new Dictionary<string, string> { { "101", "101110100110101" } }; // K: dash, dot, dash
 
 	/// <summary>One round of the light's flashes after its long pause: 0 for a dot (0.4 s on), 1 for a dash (1.2 s).</summary>
 	static string Flashes(Animator light)
@@ -206,7 +206,7 @@ public class Modules1to5Tests
 	[Fact]
 	public void Module5SubmitsTheFlashedLettersLayoutToDisarmAndAnExtraButtonCostsTime()
 	{
-		Host.Fresh(51);
+		Host.Fresh(52);
 		ModuleType5 m = Play<ModuleType5>(5);
 		Module mod = m.GetComponent<Module>();
 		Transform submit = m.transform.Find("Submit");
