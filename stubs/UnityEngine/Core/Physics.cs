@@ -34,17 +34,15 @@ namespace UnityEngine
 
 	public class CircleCollider2D : Collider2D
 	{
-		public Vector2 offset;
 		public float radius = 0.5f;
 
 		internal override bool GetBox(out Vector2 min, out Vector2 max)
 		{
 			Vector3 s = transform.lossyScale;
 			Vector3 p = transform.position;
-			float cx = p.x + offset.x * s.x, cy = p.y + offset.y * s.y;
 			float r = Math.Abs(radius) * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-			min = new Vector2(cx - r, cy - r);
-			max = new Vector2(cx + r, cy + r);
+			min = new Vector2(p.x - r, p.y - r);
+			max = new Vector2(p.x + r, p.y + r);
 			return true;
 		}
 	}
