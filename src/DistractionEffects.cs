@@ -122,7 +122,7 @@ public class DistractionEffects : MonoBehaviour
 		{
 			Debug.Log("Total time till boom: " + _startingTimeLeft + " Light will fail at: " + lightFailTime);
 		}
-		stressIncrementRate = 1f / ((float)_startingTimeLeft - stressMaximumAt);
+		stressIncrementRate = _startingTimeLeft > stressMaximumAt ? 1f / ((float)_startingTimeLeft - stressMaximumAt) : 0.1f;
 		if (Debug.isDebugBuild)
 		{
 			Debug.Log("Stress will rise at " + stressIncrementRate + " per second");

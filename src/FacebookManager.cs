@@ -17,6 +17,7 @@ public class FacebookManager : MonoBehaviour {
 			Instance = this;
 		}else if(Instance != this){
 			Destroy(gameObject);
+			return;
 		}
 		DontDestroyOnLoad(gameObject);
 

@@ -43,6 +43,10 @@ public class FaderUIImage : MonoBehaviour {
         if (myImage == null)
         {
             myImage = this.GetComponent<Image>();
+            if (myImage == null)
+            {
+                myImage = this.GetComponent<RawImage>();
+            }
         }
         if (targetColor == Color.magenta)
         {
@@ -74,6 +78,10 @@ public class FaderUIImage : MonoBehaviour {
         if (myImage == null)
         {
             myImage = this.GetComponent<Image>();
+            if (myImage == null)
+            {
+                myImage = this.GetComponent<RawImage>();
+            }
         }
         if (targetColor == Color.magenta)
         {

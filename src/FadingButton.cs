@@ -19,6 +19,8 @@ public class FadingButton : StandardButton
     public float fadeInTime = 3f;
     public float fadeOutTime = 0.6f;
 
+    private IEnumerator pendingInactive;
+
     public override void Start()
     {
         base.Start();
@@ -38,6 +40,10 @@ public class FadingButton : StandardButton
     {
         if(isActive == true)
         {
+            if (pendingInactive != null)
+            {
+                StopCoroutine(pendingInactive);
+            }
             this.gameObject.layer = 10;
             if (myLabel != null)
             {
@@ -50,7 +56,8 @@ public class FadingButton : StandardButton
         }
         else if (isActive == false)
         {
-            StartCoroutine(SetButtonInactive());
+            pendingInactive = SetButtonInactive();
+            StartCoroutine(pendingInactive);
         }
     }
 

@@ -50,6 +50,7 @@ public class FlashlightStatusButton : MonoBehaviour
 			myButtonIcon.FadeOut(0.5f, 0f);
 			myInstructionText.FadeOut(0.5f, 0f);
 			myHoldTimerFader.FadeOut(0.5f, 0f);
+			isHoldTimerVisible = false;
 			iconAnimator.enabled = false;
 		}
 	}

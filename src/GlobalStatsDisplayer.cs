@@ -11,6 +11,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine.Networking;
 
@@ -294,17 +295,17 @@ public class GlobalStatsData
 
         try
         {
-            _casulties = float.Parse(dataFragments[0]);
-            _casultiesDailyDelta = float.Parse(dataFragments[1]);
+            _casulties = float.Parse(dataFragments[0], CultureInfo.InvariantCulture);
+            _casultiesDailyDelta = float.Parse(dataFragments[1], CultureInfo.InvariantCulture);
 
-            _saved = float.Parse(dataFragments[2]);
-            _savedDailyDelta = float.Parse(dataFragments[3]);
+            _saved = float.Parse(dataFragments[2], CultureInfo.InvariantCulture);
+            _savedDailyDelta = float.Parse(dataFragments[3], CultureInfo.InvariantCulture);
 
-            _exploded = float.Parse(dataFragments[4]);
-            _explodedDailyDelta = float.Parse(dataFragments[5]);
+            _exploded = float.Parse(dataFragments[4], CultureInfo.InvariantCulture);
+            _explodedDailyDelta = float.Parse(dataFragments[5], CultureInfo.InvariantCulture);
 
-            _defused = float.Parse(dataFragments[6]);
-            _defusedDailyDelta = float.Parse(dataFragments[7]);
+            _defused = float.Parse(dataFragments[6], CultureInfo.InvariantCulture);
+            _defusedDailyDelta = float.Parse(dataFragments[7], CultureInfo.InvariantCulture);
 
             // Set only after all eight values parse, so a true DataVerified means every field is
             // filled.
@@ -357,17 +358,17 @@ public class GlobalStatsData
 
         try
         {
-            _casulties = float.Parse(dataFragments[0]);
-            _casultiesDailyDelta = float.Parse(dataFragments[1]);
+            _casulties = float.Parse(dataFragments[0], CultureInfo.InvariantCulture);
+            _casultiesDailyDelta = float.Parse(dataFragments[1], CultureInfo.InvariantCulture);
 
-            _saved = float.Parse(dataFragments[2]);
-            _savedDailyDelta = float.Parse(dataFragments[3]);
+            _saved = float.Parse(dataFragments[2], CultureInfo.InvariantCulture);
+            _savedDailyDelta = float.Parse(dataFragments[3], CultureInfo.InvariantCulture);
 
-            _exploded = float.Parse(dataFragments[4]);
-            _explodedDailyDelta = float.Parse(dataFragments[5]);
+            _exploded = float.Parse(dataFragments[4], CultureInfo.InvariantCulture);
+            _explodedDailyDelta = float.Parse(dataFragments[5], CultureInfo.InvariantCulture);
 
-            _defused = float.Parse(dataFragments[6]);
-            _defusedDailyDelta = float.Parse(dataFragments[7]);
+            _defused = float.Parse(dataFragments[6], CultureInfo.InvariantCulture);
+            _defusedDailyDelta = float.Parse(dataFragments[7], CultureInfo.InvariantCulture);
 
             DataVerified = true;
         }

@@ -20,7 +20,7 @@ public class LanguageHelper {
                 shortCode = "EU";
                 break;
             case SystemLanguage.Belarusian:
-                shortCode = "BY";
+                shortCode = "BE";
                 break;
             case SystemLanguage.Bulgarian:
                 shortCode = "BG";

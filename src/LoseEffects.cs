@@ -18,6 +18,7 @@ public class LoseEffects : MonoBehaviour {
     public float[] intervals;
 
     bool loseMusicWasPlayed = false;
+    bool newspaperWasShown = false;
 
     #region Initial setup
     void Start () {
@@ -36,6 +37,7 @@ public class LoseEffects : MonoBehaviour {
         yield return new WaitForSeconds(intervals[1]);
         quoteAnimator.SetTrigger("moveUp");
         loseNeewsfeed.ShowNewspaper();
+        newspaperWasShown = true;
 
         yield return new WaitForSeconds(intervals[2]);
         PlayLoseMusic();
@@ -52,8 +54,12 @@ public class LoseEffects : MonoBehaviour {
         StopAllCoroutines();
         quoteText.FadeIn(2, 1);
         quoteAuthor.FadeIn(2, 1);
-        quoteAnimator.SetTrigger("moveUp");
-        loseNeewsfeed.ShowNewspaper();
+        if (newspaperWasShown == false)
+        {
+            quoteAnimator.SetTrigger("moveUp");
+            loseNeewsfeed.ShowNewspaper();
+            newspaperWasShown = true;
+        }
         tryAgainButton.SetButtonActive(true);
         backToMainButton.SetButtonActive(true);
         PlayLoseMusic();

@@ -118,9 +118,11 @@ public class MenuElementDecipher : MonoBehaviour {
 
         List<int> visibleCharsIndexesToCaclulate = VisibleCharsIndexes(seqence[0]);
         List<int> decipheredIndexes = new List<int>(finalValue.Length);
-        int firstCalculated = visibleCharsIndexesToCaclulate[UnityEngine.Random.Range(0, visibleCharsIndexesToCaclulate.Count)];
-        decipheredIndexes.Add(firstCalculated);
-        visibleCharsIndexesToCaclulate.Remove(firstCalculated);
+        if(visibleCharsIndexesToCaclulate.Count > 0) {
+            int firstCalculated = visibleCharsIndexesToCaclulate[UnityEngine.Random.Range(0, visibleCharsIndexesToCaclulate.Count)];
+            decipheredIndexes.Add(firstCalculated);
+            visibleCharsIndexesToCaclulate.Remove(firstCalculated);
+        }
 
         while(seqence.Count < noOfFrames) {
             for(int i = 0; i < decipheredIndexes.Count; i++) {

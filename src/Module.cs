@@ -102,7 +102,7 @@ public class Module : MonoBehaviour
     {
         if (isDisarmed && !isCurrentlyDisarming)
         {
-            StartCoroutine(DisarmModule(baseDelayTillDisarmFeedback));
+            StartCoroutine(DisarmModule(customDelayTillFeedback));
         }
         else if (!isDisarmed)
         {

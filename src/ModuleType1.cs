@@ -154,7 +154,10 @@ public class ModuleType1 : MonoBehaviour
     void UpdateDebugInfo(string textToDisplay)
     {
         string infoText = name + ", EXAMPLE: always 0" + " / current correct colors: " + textToDisplay;
-        infoPanel.UpdateModuleInfo(transform.parent.name, infoText);
+        if (infoPanel != null)
+        {
+            infoPanel.UpdateModuleInfo(transform.parent.name, infoText);
+        }
     }
 
     public void ButtonPressed(bool isPressed)

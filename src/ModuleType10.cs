@@ -68,7 +68,10 @@ public class ModuleType10 : MonoBehaviour
     void UpdateDebugInfo(string textToDisplay)
     {
         string infoText = name + ", EXAMPLE: " + module.exampleIndex + textToDisplay;
-        infoPanel.UpdateModuleInfo(transform.parent.name, infoText);
+        if (infoPanel != null)
+        {
+            infoPanel.UpdateModuleInfo(transform.parent.name, infoText);
+        }
     }
         
     void InitializeMaps()

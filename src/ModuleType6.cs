@@ -13,7 +13,10 @@ public class ModuleType6 : MonoBehaviour
     {
         module = GetComponent<Module>();
         infoPanel = FindObjectOfType<DebugInfoPanel>();
-        infoPanel.UpdateModuleInfo(transform.parent.name, "Generic Example");
+        if (infoPanel != null)
+        {
+            infoPanel.UpdateModuleInfo(transform.parent.name, "Generic Example");
+        }
         myButton = GetComponentInChildren<Type6Button>();
 
         if (module.isRandomlyGenerated)
@@ -51,6 +54,9 @@ public class ModuleType6 : MonoBehaviour
     private void UpdateDebugInfo()
     {
         string toDisplay = name + ", EXAMPLE: " + module.exampleIndex.ToString() + " (behaviour is allways the same)";
-        infoPanel.UpdateModuleInfo(transform.parent.name, toDisplay);
+        if (infoPanel != null)
+        {
+            infoPanel.UpdateModuleInfo(transform.parent.name, toDisplay);
+        }
     }
 }

@@ -72,6 +72,9 @@ public class ModuleType8 : MonoBehaviour
 	private void UpdateDebugInfo(string textToDisplay)
 	{
 		string debugOutput = name + ", EXAMPLE: " + module.exampleIndex.ToString() + textToDisplay;
-		infoPanel.UpdateModuleInfo(transform.parent.name, debugOutput);
+		if (infoPanel != null)
+		{
+			infoPanel.UpdateModuleInfo(transform.parent.name, debugOutput);
+		}
 	}
 }

@@ -134,7 +134,10 @@ public class ModuleType9 : MonoBehaviour
     private void UpdateDebugInfo(string textToDisplay)
     {
         string debugOutput = name + ", EXAMPLE: " + module.exampleIndex.ToString() + textToDisplay;
-        infoPanel.UpdateModuleInfo(transform.parent.name, debugOutput);
+        if (infoPanel != null)
+        {
+            infoPanel.UpdateModuleInfo(transform.parent.name, debugOutput);
+        }
     }
 
     public void SetDisarmed()

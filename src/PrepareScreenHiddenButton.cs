@@ -20,7 +20,10 @@ public class PrepareScreenHiddenButton : MonoBehaviour {
 			n.transform.GetChild(0).gameObject.SetActive(false);
 		}
 
-		pc = FindObjectOfType<PointerCanvas>();
+		if (pc == null)
+		{
+			pc = FindObjectOfType<PointerCanvas>();
+		}
 		if (pc != null)
 		{
 			pc.gameObject.SetActive(false);	

@@ -22,19 +22,19 @@ public class SettingsFBWidget : MonoBehaviour {
 
     void FetchNameResult(bool resultSucceded, string name) {
         if(resultSucceded) {
-            DisplayLoggedInState();
+            DisplayLoggedInState(name);
         } else {
             DisplayNonLoggedInState();
         }
     }
 
-    void DisplayLoggedInState() {
+    void DisplayLoggedInState(string name) {
         disconnectedState.SetActive(false);
         connectedState.SetActive(true);
 
         string temporary = LanguageManager.Instance.GetTextValue(ConnectedAsTranslationKey);
 
-        temporary = temporary.Replace("#NAME#", "NAME");
+        temporary = temporary.Replace("#NAME#", name);
         connectedAsLabel.RevealText(temporary);
         disconectLabel.RevealText();
     }

@@ -15,7 +15,7 @@ public class T10colorPicker : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        myController = FindObjectOfType<T10colorPickersController>();
+        myController = transform.parent.parent.GetComponentInChildren<T10colorPickersController>();
         mySprite = GetComponent<SpriteRenderer>();
         myModule = transform.parent.parent.GetComponent<Module>();
     }

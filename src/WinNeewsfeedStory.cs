@@ -126,8 +126,6 @@ public class WinNeewsfeedStory : MonoBehaviour {
 
 		articleTitle.text = displayedTitle;
 		articleBody.text = displayedBody;
-		nameInputField.gameObject.SetActive(false);
-		enterNameLabel.gameObject.SetActive(false);
 	}
 
 	public void OpenShareLink()

@@ -21,6 +21,7 @@ public class ZoomInIconBehaviour : MonoBehaviour {
         if (atOnce)
         {
             myAnim.SetBool("visible", false);
+            outlineAnim.enabled = false;
         }
         else
         {

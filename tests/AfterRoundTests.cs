@@ -50,6 +50,14 @@ public class AfterRoundTests
 		Assert.False(O("NewBestSign").activeInHierarchy);
 		Assert.Equal("expert", Img("DifficultyIcon").name);
 		Assert.Equal(Lang("5_VENUE_SMALL_MALL_SUCCESS_TITLE").Replace("#NUMBER#", "10").Replace("#NAME#", "Ada"), T("Title"));
+		UnityEngine.UI.InputField input = O("NameInput").GetComponent<UnityEngine.UI.InputField>();
+		Assert.True(input.gameObject.activeInHierarchy && O("EnterName").activeInHierarchy);
+		input.text = "Bo"; // the player types a name
+		input.onValueChanged.Invoke(input.text);
+		input.onEndEdit.Invoke(input.text);
+		Assert.Equal(Lang("5_VENUE_SMALL_MALL_SUCCESS_BODY").Replace("#NUMBER#", "10").Replace("#NAME#", "Bo"), T("Body"));
+		Assert.True(input.gameObject.activeInHierarchy);
+		Assert.Equal("Bo", PrefsManager.GetUserName());
 
 		Fresh();
 		Won(TimeDifficulty.Normal, false, 30f, 10);

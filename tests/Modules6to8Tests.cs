@@ -58,6 +58,18 @@ public class Modules6to8Tests
 	}
 
 	[Fact]
+	public void TrapButtonShowsItsTextInAGameWithoutTheDebugPanel()
+	{
+		Host.Fresh(1);
+		ModulePrefabs6to8.Register();
+		UnityEngine.SceneManagement.SceneManager.activeSceneChanged += (from, to) => G.Find("DebugInfoPanel").SetActive(false);
+		G.Play(G.Normal, M6);
+		ModuleType6 m = G.ModuleIn(0).GetComponent<ModuleType6>();
+		Assert.Contains(m.GetComponentInChildren<Type6Button>().textRenderer.sprite, m.buttonTexts);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void TrapButtonHeldWhileAnotherModuleIsArmedFailsAndOnlyTheFirstReleaseCounts()
 	{
 		Module m = Play(1, M6);

@@ -163,4 +163,19 @@ public class Modules9to10Tests
 		G.Run(1f);
 		Assert.True(module.isArmed);
 	}
+
+	[Fact]
+	public void TwoDotModulesEachColourWithTheirOwnPickers()
+	{
+		Host.Fresh(3);
+		P.Register();
+		G.Play(G.Normal, "_Prefabs/ModuleType10", "_Prefabs/ModuleType10");
+		G.ZoomTo(1);
+		Module second = G.ModuleIn(1);
+		Pick(second, 2);
+		T10dot dot = Dots(second).myDots[0];
+		G.Tap(dot);
+		Assert.Equal(2, dot.currentColorIndex);
+		Assert.Equal(0, G.ModuleIn(0).GetComponentInChildren<T10colorPickersController>().currentColorIndex);
+	}
 }

@@ -50,8 +50,12 @@ namespace TMPro
         {
             // Handlers run synchronously in order; an exception from one stops the handlers after
             // it.
-            for (var current = delegates.First; current != null; current = current.Next)
+            for (var current = delegates.First; current != null; )
+            {
+                var next = current.Next;
                 current.Value();
+                current = next;
+            }
         }
     }
 
@@ -82,8 +86,12 @@ namespace TMPro
 
         public void Call(A a)
         {
-            for (var current = delegates.First; current != null; current = current.Next)
+            for (var current = delegates.First; current != null; )
+            {
+                var next = current.Next;
                 current.Value(a);
+                current = next;
+            }
         }
     }
 
@@ -114,8 +122,12 @@ namespace TMPro
 
         public void Call(A a, B b)
         {
-            for (var current = delegates.First; current != null; current = current.Next)
+            for (var current = delegates.First; current != null; )
+            {
+                var next = current.Next;
                 current.Value(a, b);
+                current = next;
+            }
         }
     }
 
@@ -146,8 +158,12 @@ namespace TMPro
 
         public void Call(A a, B b, C c)
         {
-            for (var current = delegates.First; current != null; current = current.Next)
+            for (var current = delegates.First; current != null; )
+            {
+                var next = current.Next;
                 current.Value(a, b, c);
+                current = next;
+            }
         }
     }
 }
