@@ -220,11 +220,11 @@ public class ModuleType7 : MonoBehaviour
                 return false;
         }
 
-        foreach (T07ConnectorPlate plus in allMinusPlates)
+        foreach (T07ConnectorPlate minus in allMinusPlates)
         {
-            if (plus.isRequired && !plus.isPressed)
+            if (minus.isRequired && !minus.isPressed)
                 return false;
-            if (!plus.isRequired && plus.isPressed)
+            if (!minus.isRequired && minus.isPressed)
                 return false;
         }
         return true;
