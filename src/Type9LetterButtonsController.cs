@@ -55,14 +55,14 @@ public class Type9LetterButtonsController : MonoBehaviour {
         }
 
         // The list always has six entries, so letterButtons must not have more than six.
-        int[] randomizedFourCharactersIndexArray = letterIndexesList.ToArray();
-        randomizedFourCharactersIndexArray = MyTools.FYShuffle(randomizedFourCharactersIndexArray);
+        int[] shuffledLetterIndexes = letterIndexesList.ToArray();
+        shuffledLetterIndexes = MyTools.FYShuffle(shuffledLetterIndexes);
 
         for (int i = 0; i < letterButtons.Length; i++) {
 			// One letter index picks both the sprite in greekLeters and the required flag, which
 			// MyTools.IsThisValueInArray sets against the correct indexes.
-			letterButtons[i].SetUpLetterButton (randomizedFourCharactersIndexArray[i], greekLeters[randomizedFourCharactersIndexArray[i]],
-				MyTools.IsThisValueInArray(randomizedFourCharactersIndexArray[i], correctButtonsLetterIndexes));
+			letterButtons[i].SetUpLetterButton (shuffledLetterIndexes[i], greekLeters[shuffledLetterIndexes[i]],
+				MyTools.IsThisValueInArray(shuffledLetterIndexes[i], correctButtonsLetterIndexes));
 		}
 	}
 
