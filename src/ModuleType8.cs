@@ -63,9 +63,7 @@ public class ModuleType8 : MonoBehaviour
 		}
 
 		// Set debug text
-		string debugText = string.Empty;
-		debugText = "  Locks: " + MyTools.PrintIntArray(correctSet) + " (1 = pass, 0 = break)";
-		UpdateDebugInfo(debugText);
+		UpdateDebugInfo("  Locks: " + MyTools.PrintIntArray(correctSet) + " (1 = pass, 0 = break)");
 	}
 
 	// Write debug info to the debug panel
