@@ -51,8 +51,7 @@ public class ModuleType10 : MonoBehaviour
 
         stageController.SetupStages(selectedRelations);
 
-        string textToDisplay = string.Empty;
-        UpdateDebugInfo(textToDisplay);
+        UpdateDebugInfo(string.Empty);
     }
 
     private void NonRandomSetup(int exampleIndex)
