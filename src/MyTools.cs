@@ -9,22 +9,22 @@ public static class MyTools {
 
     public static int[] InitializeIntArray(int lenght)
     {
-        int[] helpwireArray = new int[lenght];
-        for (int i = 0; i < helpwireArray.Length; i++)
+        int[] result = new int[lenght];
+        for (int i = 0; i < result.Length; i++)
         {
-            helpwireArray[i] = i;
+            result[i] = i;
         }
-        return helpwireArray;
+        return result;
     }
     public static int[] InitializeIntArrayAndShuffle(int lenght)
     {
-        int[] helpwireArray = new int[lenght];
-        for (int i = 0; i < helpwireArray.Length; i++)
+        int[] result = new int[lenght];
+        for (int i = 0; i < result.Length; i++)
         {
-            helpwireArray[i] = i;
+            result[i] = i;
         }
-        helpwireArray = FYShuffle(helpwireArray);
-        return helpwireArray;
+        result = FYShuffle(result);
+        return result;
     }
     public static int[] ConvertStringToIntArray(string input)
     {
