@@ -122,7 +122,7 @@ public class GlobalStatsDisplayer : MonoBehaviour {
         }
     }
 
-    void OnSceneChanged(UnityEngine.SceneManagement.Scene scene0, UnityEngine.SceneManagement.Scene scene1)
+    void OnSceneChanged(UnityEngine.SceneManagement.Scene oldScene, UnityEngine.SceneManagement.Scene newScene)
     {
         if (Debug.isDebugBuild)
         {

@@ -32,10 +32,10 @@ public class SettingsFBWidget : MonoBehaviour {
         disconnectedState.SetActive(false);
         connectedState.SetActive(true);
 
-        string temporary = LanguageManager.Instance.GetTextValue(ConnectedAsTranslationKey);
+        string connectedAsText = LanguageManager.Instance.GetTextValue(ConnectedAsTranslationKey);
 
-        temporary = temporary.Replace("#NAME#", name);
-        connectedAsLabel.RevealText(temporary);
+        connectedAsText = connectedAsText.Replace("#NAME#", name);
+        connectedAsLabel.RevealText(connectedAsText);
         disconectLabel.RevealText();
     }
 

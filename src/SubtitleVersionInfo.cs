@@ -15,7 +15,7 @@ public class SubtitleVersionInfo : MonoBehaviour
 
     void Start ()
     {
-        string versionKeyToTranslate = LanguageManager.Instance.GetTextValue(personalVersionRootKey);
-        GetComponent<MenuElementDecipher>().RevealText(versionKeyToTranslate);	
+        string versionText = LanguageManager.Instance.GetTextValue(personalVersionRootKey);
+        GetComponent<MenuElementDecipher>().RevealText(versionText);	
 	}
 }
