@@ -23,10 +23,10 @@ public class CoverScrew : MonoBehaviour {
 
 		StartCoroutine(Shine());
 
-		GameObject _holeGO = (GameObject)Instantiate(backCoverScrewHolePrefab, transform.position, Quaternion.identity);
+		GameObject _holeGO = Instantiate(backCoverScrewHolePrefab, transform.position, Quaternion.identity);
 		_holeGO.transform.SetParent(GameObject.Find("InteriorBackground").transform);
 
-		GameObject _go = (GameObject)Instantiate(screwGhostPrefab, transform.position, Quaternion.identity, transform);
+		GameObject _go = Instantiate(screwGhostPrefab, transform.position, Quaternion.identity, transform);
 		screwGhostAnimator = _go.GetComponent<Animator>();
 		SpriteRenderer _rend = _go.GetComponent<SpriteRenderer>();
 		_rend.sprite = GetComponent<SpriteRenderer>().sprite;

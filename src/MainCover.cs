@@ -65,7 +65,7 @@ public class MainCover : MonoBehaviour
 		{
 			animator.SetTrigger("moveAway");
 			SoundManager.Instance.PlayRandomizedSfx(moveAwaySound, 0.8f, 1.2f);
-			DefuseTimer timer = FindObjectOfType<DefuseTimer>() as DefuseTimer;
+			DefuseTimer timer = FindObjectOfType<DefuseTimer>();
 			if (timer != null)
 			{
 				timer.StartTimer();	
@@ -89,10 +89,10 @@ public class MainCover : MonoBehaviour
 	private void SpawnCover()
 	{
 		DisableNavButtons();
-		GameObject spawned = Instantiate(Resources.Load<GameObject>(covers[CoverTypeIndex].PrefabPath)) as GameObject;
+		GameObject spawned = Instantiate(Resources.Load<GameObject>(covers[CoverTypeIndex].PrefabPath));
 		spawned.transform.parent = transform;
 		spawned.transform.localPosition = Vector3.zero;
-		GameObject spawned2 = Instantiate(Resources.Load<GameObject>(covers[CoverTypeIndex].BorderCoverPrefab)) as GameObject;
+		GameObject spawned2 = Instantiate(Resources.Load<GameObject>(covers[CoverTypeIndex].BorderCoverPrefab));
 		spawned2.transform.parent = borderCoverTransform;
 		spawned2.transform.localPosition = Vector3.zero;
 		isCoverOn = true;

@@ -41,8 +41,8 @@ public class OverlayBehaviour : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-		mainCam = FindObjectOfType<CameraNavigation>() as CameraNavigation;
-		cover = FindObjectOfType<MainCover>() as MainCover;
+		mainCam = FindObjectOfType<CameraNavigation>();
+		cover = FindObjectOfType<MainCover>();
 		mainCameraTouchInput = GameObject.Find ("MainCamera").GetComponent<TouchInput2D>();
 		startingStory.SetActive (true);
 		GUICameraTouchInput.StartRaycasting ();

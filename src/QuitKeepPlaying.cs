@@ -6,7 +6,7 @@ public class QuitKeepPlaying : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		overlayBehaviour = FindObjectOfType<OverlayBehaviour> () as OverlayBehaviour;
+		overlayBehaviour = FindObjectOfType<OverlayBehaviour> ();
 	}
 
 	void ActionTriggered()

@@ -76,7 +76,7 @@ public class TouchInput2D : MonoBehaviour {
 	private void SpawnTVPointer()
 	{
 		GameObject loadedGB = Resources.Load ("TVElements/PointerCanvas", typeof(GameObject)) as GameObject;
-		GameObject pointerCanvas = (GameObject)Instantiate (loadedGB);
+		GameObject pointerCanvas = Instantiate (loadedGB);
 
 	}
 
