@@ -26,9 +26,9 @@ public class CoverScrew : MonoBehaviour {
 		GameObject _holeGO = Instantiate(backCoverScrewHolePrefab, transform.position, Quaternion.identity);
 		_holeGO.transform.SetParent(GameObject.Find("InteriorBackground").transform);
 
-		GameObject _go = Instantiate(screwGhostPrefab, transform.position, Quaternion.identity, transform);
-		screwGhostAnimator = _go.GetComponent<Animator>();
-		SpriteRenderer _rend = _go.GetComponent<SpriteRenderer>();
+		GameObject _ghostGO = Instantiate(screwGhostPrefab, transform.position, Quaternion.identity, transform);
+		screwGhostAnimator = _ghostGO.GetComponent<Animator>();
+		SpriteRenderer _rend = _ghostGO.GetComponent<SpriteRenderer>();
 		_rend.sprite = GetComponent<SpriteRenderer>().sprite;
 		_rend.color = new Color(1f, 1f, 1f, 0.3f);
 

@@ -92,9 +92,9 @@ public class MainCover : MonoBehaviour
 		GameObject spawned = Instantiate(Resources.Load<GameObject>(covers[CoverTypeIndex].PrefabPath));
 		spawned.transform.parent = transform;
 		spawned.transform.localPosition = Vector3.zero;
-		GameObject spawned2 = Instantiate(Resources.Load<GameObject>(covers[CoverTypeIndex].BorderCoverPrefab));
-		spawned2.transform.parent = borderCoverTransform;
-		spawned2.transform.localPosition = Vector3.zero;
+		GameObject spawnedBorder = Instantiate(Resources.Load<GameObject>(covers[CoverTypeIndex].BorderCoverPrefab));
+		spawnedBorder.transform.parent = borderCoverTransform;
+		spawnedBorder.transform.localPosition = Vector3.zero;
 		isCoverOn = true;
 	}
 

@@ -80,9 +80,9 @@ public class WinNeewsfeedStory : MonoBehaviour {
 	void LoadImage(){
 
 		string imagePath = "VenueImages/" + AppState.Instance.currentVenue.WinImageName;
-        Sprite someSprite =  Resources.Load (imagePath,typeof(Sprite)) as Sprite;
+        Sprite newspaperSprite =  Resources.Load (imagePath,typeof(Sprite)) as Sprite;
 
-        neewspaperImage.sprite = someSprite; 
+        neewspaperImage.sprite = newspaperSprite; 
 	}
 
 	void SetUpRawText(){
