@@ -88,8 +88,7 @@ public class FocusableElement : MonoBehaviour
     }
 
     private Vector2 MyScreenPos() {
-        Vector2 pos = Camera.main.WorldToScreenPoint (transform.position);
-        return pos;
+        return Camera.main.WorldToScreenPoint (transform.position);
     }
 
     /// <summary>
