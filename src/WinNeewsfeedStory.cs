@@ -155,7 +155,7 @@ public class WinNeewsfeedStory : MonoBehaviour {
 	string BigSmallDecider()
 	{
 		string[] possibleValues = new string[] {"/big/","/small/"};
-		return possibleValues[UnityEngine.Random.Range(0,2)];
+		return possibleValues[UnityEngine.Random.Range(0,possibleValues.Length)];
 	}
 
 	public void ShareLink(){
