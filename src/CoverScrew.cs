@@ -23,12 +23,12 @@ public class CoverScrew : MonoBehaviour {
 
 		StartCoroutine(Shine());
 
-		GameObject _holeGO = (GameObject)Instantiate(backCoverScrewHolePrefab, transform.position, Quaternion.identity);
+		GameObject _holeGO = Instantiate(backCoverScrewHolePrefab, transform.position, Quaternion.identity);
 		_holeGO.transform.SetParent(GameObject.Find("InteriorBackground").transform);
 
-		GameObject _go = (GameObject)Instantiate(screwGhostPrefab, transform.position, Quaternion.identity, transform);
-		screwGhostAnimator = _go.GetComponent<Animator>();
-		SpriteRenderer _rend = _go.GetComponent<SpriteRenderer>();
+		GameObject _ghostGO = Instantiate(screwGhostPrefab, transform.position, Quaternion.identity, transform);
+		screwGhostAnimator = _ghostGO.GetComponent<Animator>();
+		SpriteRenderer _rend = _ghostGO.GetComponent<SpriteRenderer>();
 		_rend.sprite = GetComponent<SpriteRenderer>().sprite;
 		_rend.color = new Color(1f, 1f, 1f, 0.3f);
 
