@@ -12,7 +12,7 @@ public class CurrentSlideController : MonoBehaviour {
 
 		for (int i = 0; i < slideCount; i++)
 		{
-			GameObject marker = (GameObject)Instantiate (markerPrefab, transform);
+			GameObject marker = Instantiate (markerPrefab, transform);
 			marker.transform.localPosition = Vector3.zero;
 			marker.transform.localScale = Vector3.one;
 			markerAnimators [i] = marker.GetComponent<Animator> ();

@@ -21,7 +21,7 @@ public class NavButton : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		navControler = FindObjectOfType<CameraNavigation>() as CameraNavigation;
+		navControler = FindObjectOfType<CameraNavigation>();
 		boxCollider = GetComponent<BoxCollider2D>();
 		myZoomIcon = GetComponentInChildren<ZoomInIconBehaviour>();
 	}
