@@ -48,10 +48,10 @@ public class GameStarterButton : MonoBehaviour {
         AppState.Instance.isRankedGame = isRankedGame;
         AppState.Instance.sceneToLoad = sceneName;
         SendAnaliticsData();
-        MenuBackgroundSketches mbs = FindObjectOfType<MenuBackgroundSketches>();
-        if(mbs != null)
+        MenuBackgroundSketches menuSketches = FindObjectOfType<MenuBackgroundSketches>();
+        if(menuSketches != null)
         {
-            Destroy(mbs.gameObject);
+            Destroy(menuSketches.gameObject);
         }
 
         LevelManager.Instance.LoadLevel("01h_LoadingScene");
@@ -81,10 +81,10 @@ public class GameStarterButton : MonoBehaviour {
         int gamesCount = PrefsManager.GetTotalGamesStartedCount();
         gamesCount++;
         PrefsManager.SetTotalGamesStartedCount(gamesCount);
-        IDictionary <string, System.Object> cust = new Dictionary<string, System.Object> ();
-        cust.Add("moduleDifficulty", moduleDifficultyToSet.ToString());
-        cust.Add("gameNumber", gamesCount);
-        var result = Analytics.CustomEvent("gameStarted", cust);
+        IDictionary <string, System.Object> eventValue = new Dictionary<string, System.Object> ();
+        eventValue.Add("moduleDifficulty", moduleDifficultyToSet.ToString());
+        eventValue.Add("gameNumber", gamesCount);
+        var result = Analytics.CustomEvent("gameStarted", eventValue);
         if (Debug.isDebugBuild || Logging.IsEnabled)
         {
             Debug.LogFormat("AnaliticsEvent sent | <color=#D6912AFF>{0}</color> | RESULT: {1}", "gameStarted", result);

@@ -9,7 +9,7 @@ public class PopupPanel : MonoBehaviour
 {
     public GameObject controlledPopup;
 
-    private OverlayBehaviour ob;
+    private OverlayBehaviour overlay;
 
     [SerializeField]
     private bool _isActive = true;
@@ -39,9 +39,9 @@ public class PopupPanel : MonoBehaviour
                 // Calls ClosePopup by name on the popup's components, passing true.
                 controlledPopup.SendMessage("ClosePopup", true);
             }
-            if (ob != null)
+            if (overlay != null)
             {
-                ob.DisableQuitDialog();
+                overlay.DisableQuitDialog();
             }
         }
     }
@@ -49,7 +49,7 @@ public class PopupPanel : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        ob = FindObjectOfType<OverlayBehaviour>();
+        overlay = FindObjectOfType<OverlayBehaviour>();
         AdjustBoxCollider();
     }
 

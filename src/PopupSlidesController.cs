@@ -230,11 +230,11 @@ public class PopupSlidesController : MonoBehaviour
 
 	private List<string> SlidePrefabPathsForCurrentPlatform()
 	{
-		List<string> valuesToCheck;
+		List<string> slidePrefabPaths;
 
 		if (AppModel.Instance.NoOfInputSources () == 1)
 		{
-			valuesToCheck = new List<string> ()
+			slidePrefabPaths = new List<string> ()
 			{
 				"HowToPlay/PhoneSlide1",
 				"HowToPlay/PhoneSlide2",
@@ -246,7 +246,7 @@ public class PopupSlidesController : MonoBehaviour
 		}
 		else
 		{
-			valuesToCheck = new List<string> ()
+			slidePrefabPaths = new List<string> ()
 			{
 				"HowToPlay/TabletSlide1",
 				"HowToPlay/TabletSlide2",
@@ -256,6 +256,6 @@ public class PopupSlidesController : MonoBehaviour
 			};
 		}
 
-		return valuesToCheck;
+		return slidePrefabPaths;
 	}
 }
